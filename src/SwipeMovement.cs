@@ -141,6 +141,9 @@ public IEnumerator StartGame()
 {
     GetComponent<Animation>().Play("StartAnimation");
     StartedGame = true;
+    CrystalObject.GetComponent<CrystalSpawn>().StartMoving();
+    MapObject.GetComponent<WorldSpawn>().StartMoving();
+    ObstacleObject.GetComponent<MapGeneration>().StartMoving();
     // WaitForSeconds uses scaled time, so this wait depends on the current timeScale.
     yield return new WaitForSeconds(GetComponent<Animation>()["StartAnimation"].length);
     AbleToMove = true;

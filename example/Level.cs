@@ -82,7 +82,7 @@ public static class Level
         player.AddComponent<ADS>();
     }
 
-    static GameObject Solid(GameObject go, string tag, Vector3 position, Vector3 size)
+    public static GameObject Solid(GameObject go, string tag, Vector3 position, Vector3 size)
     {
         go.tag = tag;
         go.transform.position = position;

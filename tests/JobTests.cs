@@ -29,10 +29,7 @@ public class JobTests
     // An object of the tag that the player touches in the next frame.
     GameObject Touch(string tag)
     {
-        GameObject thing = new GameObject(tag);
-        thing.tag = tag;
-        thing.transform.position = player.transform.position;
-        thing.AddComponent<Collider>();
+        GameObject thing = Level.Solid(new GameObject(tag), tag, player.transform.position, Vector3.one);
         Engine.Step(Level.Frame);
         return thing;
     }

@@ -42,8 +42,7 @@ if(!(Random.value <= 0.70f))
      for(int x = 0; x < 1; x++)
      {
 
-     GameObject cubeX = MyCrystalObject;
-     GameObject instance = (GameObject)Instantiate(cubeX, new Vector3(0, 2, 77.5f), Quaternion.identity);
+     GameObject instance = (GameObject)Instantiate(MyCrystalObject, new Vector3(0, 2, 77.5f), Quaternion.identity);
      instance.transform.parent = transform;
      MyArray.Add(instance);
      }

@@ -14,14 +14,14 @@ public partial class HalfCubePosition : MonoBehaviour
         RandomInt = UnityEngine.Random.Range(1, 3);
         if (RandomInt == 1)
         {
-            transform.rotation = Quaternion.Euler(((float)(0)), ((float)(180)), ((float)(0)));
+            transform.rotation = Quaternion.Euler(0, 180, 0);
             // Side 1 turns to face backward at x = 0.5; side 2 faces forward at x = -0.5. Height
             // and depth stay unchanged.
             transform.position = new Vector3(0.5F, transform.position.y, transform.position.z);
         }
         if (RandomInt == 2)
         {
-            transform.rotation = Quaternion.Euler(((float)(0)), ((float)(0)), ((float)(0)));
+            transform.rotation = Quaternion.Euler(0, 0, 0);
             transform.position = new Vector3(-0.5F, transform.position.y, transform.position.z);
         }
     }

@@ -52,8 +52,7 @@ public partial class MapGeneration : MonoBehaviour
                 // The max is excluded, so index stays within the array; an empty MyObstacles
                 // throws on the lookup below.
                 index = UnityEngine.Random.Range(0, MyObstacles.Length);
-                GameObject target = MyObstacles[index];
-                GameObject c = (GameObject)Instantiate(target, new Vector3(0, 2, 75), Quaternion.identity);
+                GameObject c = (GameObject)Instantiate(MyObstacles[index], new Vector3(0, 2, 75), Quaternion.identity);
                 // Spawned at world z 75, then parented so the obstacle scrolls along with this
                 // holder.
                 c.transform.parent = transform;

@@ -47,10 +47,9 @@ public partial class WorldSpawn : MonoBehaviour
         {
             for (int x = 0; x < 1; x++)
             {
-                GameObject target = (GameObject)MyCaveObject;
                 // The cave piece appears at world z 77.5, 2.5 beyond the obstacle spawn point, and
                 // is then parented so it scrolls with this section.
-                GameObject c = (GameObject)Instantiate(target, new Vector3(0, 2, 77.5F), Quaternion.identity);
+                GameObject c = (GameObject)Instantiate(MyCaveObject, new Vector3(0, 2, 77.5F), Quaternion.identity);
                 c.transform.parent = transform;
                 MyArray.Add(c);
             }

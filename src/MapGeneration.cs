@@ -6,7 +6,7 @@ using UnityScript.Lang;
 [Serializable]
 public partial class MapGeneration : MonoBehaviour
 {
-    public GameObject[] MyObstacles = default(GameObject[]);
+    public GameObject[] MyObstacles;
     public UnityScript.Lang.Array MyArray = new UnityScript.Lang.Array();
     public float Speed = 0f;
     public float StartTime = 0f;

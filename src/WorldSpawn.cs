@@ -6,7 +6,7 @@ using UnityScript.Lang;
 [Serializable]
 public partial class WorldSpawn : MonoBehaviour
 {
-    public GameObject MyCaveObject = default(GameObject);
+    public GameObject MyCaveObject;
     public UnityScript.Lang.Array MyArray = new UnityScript.Lang.Array();
     public float Speed = 0f;
     public float StartTime = 0f;

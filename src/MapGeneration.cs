@@ -52,11 +52,11 @@ public partial class MapGeneration : MonoBehaviour
                 // The max is excluded, so index stays within the array; an empty MyObstacles
                 // throws on the lookup below.
                 index = UnityEngine.Random.Range(0, MyObstacles.Length);
-                GameObject c = (GameObject)Instantiate(MyObstacles[index], new Vector3(0, 2, 75), Quaternion.identity);
+                GameObject instance = (GameObject)Instantiate(MyObstacles[index], new Vector3(0, 2, 75), Quaternion.identity);
                 // Spawned at world z 75, then parented so the obstacle scrolls along with this
                 // holder.
-                c.transform.parent = transform;
-                MyArray.Add(c);
+                instance.transform.parent = transform;
+                MyArray.Add(instance);
             }
         }
     }

@@ -49,9 +49,9 @@ public partial class WorldSpawn : MonoBehaviour
             {
                 // The cave piece appears at world z 77.5, 2.5 beyond the obstacle spawn point, and
                 // is then parented so it scrolls with this section.
-                GameObject c = (GameObject)Instantiate(MyCaveObject, new Vector3(0, 2, 77.5F), Quaternion.identity);
-                c.transform.parent = transform;
-                MyArray.Add(c);
+                GameObject instance = (GameObject)Instantiate(MyCaveObject, new Vector3(0, 2, 77.5F), Quaternion.identity);
+                instance.transform.parent = transform;
+                MyArray.Add(instance);
             }
         }
     }

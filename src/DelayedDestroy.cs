@@ -16,7 +16,7 @@ public partial class DelayedDestroy : MonoBehaviour
     public virtual IEnumerator Start()
     {
         yield return new WaitForSeconds(time);
-        UnityEngine.Object.Destroy(gameObject);
+        Destroy(gameObject);
     }
 
     public virtual void Update()

@@ -20,7 +20,7 @@ public partial class DestroyObstacle : MonoBehaviour
         // trigger contact is ignored.
         if (other.gameObject.tag == "Destroy_Obstacle")
         {
-            UnityEngine.Object.Destroy(gameObject);
+            Destroy(gameObject);
         }
     }
 

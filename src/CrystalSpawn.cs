@@ -38,7 +38,7 @@ if(!StopBool)
 {
 // There is a 30% chance per call. The loop runs once, and each crystal is parented so it scrolls
 // with this object.
-if(!(Random.value <= 0.70f))
+if(Random.value > 0.70f)
      for(int x = 0; x < 1; x++)
      {
 

@@ -350,8 +350,7 @@ SwipeDirection swipeDirection()
             }
             return SwipeDirection.Null;
     }
-    // Gives the enum's first member, Null, while movement is disabled.
-    return new SwipeDirection();
+    return SwipeDirection.Null;
 }
 
 public void Up()
